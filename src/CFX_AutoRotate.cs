@@ -1,0 +1,16 @@
+using UnityEngine;
+
+// Rotates an objects transform over time
+public class CFX_AutoRotate : MonoBehaviour
+{
+
+    public Vector3 rotation;
+    public Space space = Space.Self;
+
+    void Update()
+    {
+        // Rotation is in degrees per second; scaling by deltaTime keeps the speed independent of
+        // frame rate.
+        transform.Rotate(rotation * Time.deltaTime, space);
+    }
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class CrashSounds : MonoBehaviour {
+
+    private Rigidbody rigBody;
+    private bool playOnce;
+
+	// Use this for initialization
+	void Start () {
+        // Expects a parent; the rigidbody may be missing, in which case the hit loop is not
+        // started and Update does nothing.
+        rigBody = transform.parent.GetComponent<Rigidbody>();
+        SoundManager.Instance.Play(SFXSound.SFXBodyFall, false);
+        playOnce = false;
+
+        if (rigBody != null)
+        {
+            SoundManager.Instance.Play(SFXSound.SFXPlayerHitLp, true);
+        }
+        
+	}
+
+    void OnDestroy()
+    {
+        // Stops the looping hit sound by numeric id when this object goes away, so the loop does
+        // not outlive the crash.
+        SoundManager.Instance.Stop(506);
+
+    }
+	// Update is called once per frame
+	void Update () {
+	    
+        if(rigBody != null)
+        {
+            // Cuts the hit loop once the body moves in negative x.
+            if (rigBody.velocity.x < 0)
+            {
+                SoundManager.Instance.Stop(506);
+                
+            }
+        }
+
+	}
+
+    void OnTriggerEnter(Collider collider)
+    {
+
+        // jank code to ignore the weird range box
+        if (collider.tag == "Ragdoll")
+        {
+            return;
+        }
+
+
+        // playOnce limits the splash to the first water contact, while the body hit below plays on
+        // every trigger entry.
+        if (collider.gameObject.layer == LayerMask.NameToLayer("Water") && playOnce  == false)
+        {
+            SoundManager.Instance.Play(SFXSound.SFXPlayerSplash,false);
+            Debug.LogWarning("Splash!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
+            playOnce = true;
+        }
+        SoundManager.Instance.PlayRandom(SFXSound.SFXBodyHit1, SFXSound.SFXPlayerHitLp);
+    }
+}

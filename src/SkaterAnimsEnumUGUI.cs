@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Menu skater animation states; reordering changes their underlying integer values.
+/// </summary>
+public enum SkaterAnimsEnumUGUI
+{
+    Idle,
+    BoardSelectIdle,
+    BoardSelectFlip
+}
