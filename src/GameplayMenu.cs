@@ -265,7 +265,7 @@ public class GameplayMenu : Menu {
 	public void SetTrickStringPopup(string text, Vector3 pos) {
 		// The popup copies the trick-string HUD's rotation but is placed at pos.
 		GameObject trickStringGO = (GameObject)Instantiate(trickPopupHUD, pos, trickStringHUD.gameObject.transform.rotation);
-		trickStringGO.gameObject.GetComponent<TrickPopup>().SetText(text);
+		trickStringGO.gameObject.GetComponent<HugeNumber>().SetText(text);
 	}
 	
 	public void SetComboScoreText(string text) {		

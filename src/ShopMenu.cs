@@ -121,7 +121,7 @@ public class ShopMenu : MonoBehaviour {
 
 		// only show ad free reminder if the player hasn't already made a purchase this session
 		if (!Profile.Instance.HasPurchasedItem()) {
-			InterstitialAdManager.Instance.ShowAdFreeReminder();
+			AdManager.Instance.ShowAdFreeReminder();
 		}
 	}
 		
@@ -217,7 +217,7 @@ public class ShopMenu : MonoBehaviour {
 	}
 	
 	public void CloseShopMenu() {
-		InterstitialAdManager.Instance.CloseAdFreeReminder ();
+		AdManager.Instance.CloseAdFreeReminder ();
 		purchaseClass.OnExit ();
 		
 		SoundManager.Instance.Play (UISound.UISelect);

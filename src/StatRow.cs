@@ -81,7 +81,7 @@ public class StatRow
 		if (statvalue < 10)
 		{
 			// Assumes the UISound values from UICareerPt1 onward are consecutive, one per level.
-			SoundManager.Instance.Play((UISound)((int)UISound.UICareerPt1 + statvalue));
+			SoundManager.Instance.Play((UISound)((int)UISound.UIMenuSkillUpgradeLvl1 + statvalue));
 			isPlayFx = true;
 			++statvalue;
 
@@ -108,7 +108,7 @@ public class StatRow
 		// was already bought.
 		if (statvalue > playerStat)
 		{
-			SoundManager.Instance.Play((UISound)((int)UISound.UICareerPt1 + (statvalue-1)));
+			SoundManager.Instance.Play((UISound)((int)UISound.UIMenuSkillUpgradeLvl1 + (statvalue-1)));
 			isPlayFx = true;
 
 			nuggets[statvalue-1].gameObject.SetActive(false);

@@ -1,3 +1,19 @@
+public enum AchievementName
+{
+    Beefcake,
+    Skateboarding_Is_Fun
+}
+
+public enum AppState
+{
+    MainMenu,
+    Endless,
+    ShortRun,
+    Tutorial,
+    Practice,
+    Challenge
+}
+
 public enum BailReason
 {
     Unknown,
@@ -301,6 +317,27 @@ public enum HighScoreDataType
     Distance,
     Combo,
     Coins
+}
+
+/// <summary>
+/// Values as SkaterInputTouch computes them: Neutral is 0, the eight one-finger directions run
+/// counter-clockwise from Right = 1, and the four two-finger directions follow at 9 to 12.
+/// </summary>
+public enum InputDirection
+{
+    Neutral,
+    Right,
+    UpRight,
+    Up,
+    UpLeft,
+    Left,
+    DownLeft,
+    Down,
+    DownRight,
+    DoubleRight,
+    DoubleUp,
+    DoubleLeft,
+    DoubleDown
 }
 
 /// <summary>
@@ -631,12 +668,12 @@ public enum Stat
 
 public enum StoreProduct
 {
-    SmallCoin,
-    MediumCoin,
-    LargeCoin,
-    SmallDrink,
-    MediumDrink,
-    LargeDrink,
+    Starter_Coins,
+    Tasty_Coins,
+    Delicious_Coins,
+    Starter_Drink,
+    Tasty_Drink,
+    Delicious_Drink,
     EpicBundle
 }
 

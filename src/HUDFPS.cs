@@ -1,0 +1,7 @@
+// SKELETON
+using UnityEngine;
+
+public class HUDFPS : MonoBehaviour
+{
+    public void ShowFps() { throw new System.NotImplementedException(); }
+}
