@@ -1,4 +1,3 @@
-// SKELETON
 public static class AdConfig
 {
     public static string adcolonyAppID = "YOUR_ADCOLONY_APP_ID";
