@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on a freshly loaded scene, as the game starts (the daily reward screen is
+/// open), and fails if any script message threw.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    protected SceneTest()
+    {
+        Engine.Reset();
+        GameController.gameState = GameController.State.Init;
+        Everyplay.StopRecording();
+        Scene.Build();
+        Engine.Step();
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>
+    /// A tap, then long enough for the screens' delayed button handling.
+    /// </summary>
+    protected static void Tap(GameObject target)
+    {
+        Scene.Tap(target);
+        Engine.Run(0.2f);
+    }
+
+    protected static T Open<T>() where T : Component
+    {
+        return Scene.Open<T>();
+    }
+
+    protected static MenuState Screen
+    {
+        get { return MenuManager.Instance.GetMenuState(); }
+    }
+}
