@@ -15,8 +15,6 @@ public class ShortRunManager : MonoBehaviour
 
     private float startX;
     private bool isHighScoreRun;
-    private int coinsCollected;
-    private int bestCombo;
 
     void Awake()
     {
@@ -33,8 +31,6 @@ public class ShortRunManager : MonoBehaviour
         startX = Skater.Instance.transform.position.x;
         IsBailDialogActive = false;
         isHighScoreRun = false;
-        coinsCollected = 0;
-        bestCombo = 0;
         enabled = true;
         EveryplayManager.Instance.StartRecording();
         MenuManager.Instance.ChangeState(MenuState.Playing);
@@ -48,7 +44,7 @@ public class ShortRunManager : MonoBehaviour
         }
         Debug.Log("ShortRunManager: run ended, " + reason);
         enabled = false;
-        isHighScoreRun = SessionManager.RecordRun((int)GetDistanceTraveled(), bestCombo, coinsCollected);
+        isHighScoreRun = SessionManager.RecordRun((int)GetDistanceTraveled(), GetBestComboThisSession(), GetCoinsCollected());
     }
 
     public float GetDistanceTraveled()
@@ -61,14 +57,17 @@ public class ShortRunManager : MonoBehaviour
         return isHighScoreRun;
     }
 
+    /// <summary>
+    /// The run's coins and combo are counted by SessionManager, which AppManager clears for every run.
+    /// </summary>
     public int GetCoinsCollected()
     {
-        return coinsCollected;
+        return SessionManager.Instance.GetCoinsCollected();
     }
 
     public int GetBestComboThisSession()
     {
-        return bestCombo;
+        return SessionManager.Instance.GetBestComboThisSession();
     }
 
     public void OpenStoreMenuInGame()

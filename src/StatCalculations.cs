@@ -101,9 +101,9 @@ public class StatCalculations : MonoBehaviour
 		val = (Skater.Instance.GetSkaterData().timeToReachMaxOllieLvl10 - Skater.Instance.GetSkaterData().timeToReachMaxOllieLvl00);
 		// Cast to float so stats below 10 are not truncated to 0 by integer division.
 		float defaultOllieSpeed = PlayerStats.Instance.GetStat(Stat.StatOllie) / (float)numStatModifiers;
-		// Interpolates from Lvl00 toward Lvl10, e.g. Lvl00 4, Lvl10 2, stat 5: 4 - 0.5 * (2 - 4) =
-		// 5.
-		Skater.Instance.GetSkaterData().__timeToReachMaxOllie = (Skater.Instance.GetSkaterData().timeToReachMaxOllieLvl00) - (defaultOllieSpeed * val);
+		// Interpolates from Lvl00 toward Lvl10, e.g. Lvl00 4, Lvl10 2, stat 5: 4 + 0.5 * (2 - 4) =
+		// 3.
+		Skater.Instance.GetSkaterData().__timeToReachMaxOllie = (Skater.Instance.GetSkaterData().timeToReachMaxOllieLvl00) + (defaultOllieSpeed * val);
 		// The perk multiplier is applied after the stat scaling, so it scales the already
 		// interpolated time.
 		Skater.Instance.GetSkaterData().__timeToReachMaxOllie *= PerkManager.Instance.GetOllieChargeTimeMultiplier();
