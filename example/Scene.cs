@@ -278,9 +278,13 @@ public static class Scene
         hud.totalScoreHUD = Font("total_score", hud.score_hud, 0, -0.5f);
         GameObject moneyBar = Node("money_bar", screen, 4, 4.3f);
         hud.guiCoins = Font("coins", moneyBar, 0, 0);
-        hud.guiCoins.gameObject.AddComponent<DisplayCoins>();
+        DisplayCoins coins = hud.guiCoins.gameObject.AddComponent<DisplayCoins>();
+        coins.coinEffectObject = PickupEffect("coin_effect");
+        coins.coinEffectSpawnPositionObject = coins.gameObject;
         hud.guiSodaSprite = Sprite("lbl_energy", moneyBar, 1.5f, 0);
-        Font("sodas", moneyBar, 2, 0).gameObject.AddComponent<DisplayDrinks>();
+        DisplayDrinks sodas = Font("sodas", moneyBar, 2, 0).gameObject.AddComponent<DisplayDrinks>();
+        sodas.sodaEffectObject = PickupEffect("soda_effect");
+        sodas.sodaEffectSpawnPositionObject = sodas.gameObject;
         Font("level", moneyBar, -2, 0).gameObject.AddComponent<DisplayLevel>();
         hud.btn_drink_add = Button("btn_drink_add", moneyBar, 3.5f, 0, 0.8f);
         hud.btn_spin = Button("btn_spin", screen, 6.5f, -3.5f);
@@ -661,6 +665,16 @@ public static class Scene
         sheet.columns = 3;
         sheet.rows = 2;
         return sheet;
+    }
+
+    /// <summary>
+    /// The burst shown where coins or sodas arrive; it lasts a second of game time.
+    /// </summary>
+    static GameObject PickupEffect(string name)
+    {
+        GameObject effect = Engine.Asset(name);
+        effect.AddComponent<PickupCoinEffect>().lifetime = 1f;
+        return effect;
     }
 
     static exSpriteFont Font(string name, GameObject parent, float x, float y)

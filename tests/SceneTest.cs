@@ -15,6 +15,8 @@ public abstract class SceneTest : IDisposable
         Engine.Reset();
         GameController.gameState = GameController.State.Init;
         Everyplay.StopRecording();
+        Everyplay.faceCamPermissionGranted = false;
+        Everyplay.grantFaceCamPermission = true;
         Scene.Build();
         Engine.Step();
     }

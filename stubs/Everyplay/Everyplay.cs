@@ -7,10 +7,11 @@ public static class Everyplay
     public delegate void FaceCamPermissionEventHandler(bool granted);
     public static event FaceCamPermissionEventHandler FaceCamRecordingPermission;
 
-    /// <summary>The device's answer to a face-cam permission request; the host may set it.</summary>
+    /// <summary>The device's face-cam permission, and its answer to a request; the host may set both.</summary>
+    public static bool faceCamPermissionGranted;
     public static bool grantFaceCamPermission = true;
 
-    static bool recording, paused, hasRecording, permissionGranted;
+    static bool recording, paused, hasRecording;
 
     public static bool IsSupported() { return true; }
 
@@ -43,13 +44,21 @@ public static class Everyplay
 
     public static bool FaceCamIsVideoRecordingSupported() { return true; }
 
-    public static bool FaceCamIsRecordingPermissionGranted() { return permissionGranted; }
+    public static bool FaceCamIsRecordingPermissionGranted() { return faceCamPermissionGranted; }
 
-    /// <summary>Answered at once with grantFaceCamPermission; a grant is remembered.</summary>
+    /// <summary>Answered on the next frame, as the device's dialog would, with grantFaceCamPermission; a grant is remembered.</summary>
     public static void FaceCamRequestRecordingPermission()
     {
-        bool granted = grantFaceCamPermission;
-        permissionGranted |= granted;
-        FaceCamRecordingPermission?.Invoke(granted);
+        new GameObject("Face-cam permission dialog").AddComponent<PermissionDialog>();
+    }
+
+    class PermissionDialog : MonoBehaviour
+    {
+        void Update()
+        {
+            faceCamPermissionGranted |= grantFaceCamPermission;
+            FaceCamRecordingPermission?.Invoke(grantFaceCamPermission);
+            Destroy(gameObject);
+        }
     }
 }
