@@ -30,8 +30,10 @@ public class ShortRunMenu : Menu
         btnFree.transform.Find("coin").gameObject.SetActive(true);
         btnFree.transform.Find("text").GetComponent<exSpriteFont>().text = "Free Coins";
 
-        // The spot buttons are filled for city 0 at wake, before any city is picked.
+        // The spot buttons are filled for city 0 at wake, before any city is picked; the menu then
+        // shows the cities to pick from.
         OpenSpotsMenu();
+        CloseSpotsMenu();
     }
 
 	void Start ()
