@@ -5,8 +5,6 @@ using Xunit;
 
 public class ShopTests : SceneTest
 {
-    const string Sku = "com.sollenex.mobile.epicskater.google.";
-
     static AndroidInAppPurchaseManager Store
     {
         get { return SA_Singleton<AndroidInAppPurchaseManager>.instance; }
@@ -18,18 +16,19 @@ public class ShopTests : SceneTest
     }
 
     /// <summary>
-    /// Gives the store its prices, then opens the coin shop as the menus do.
+    /// Opens the coin shop as the menus do; the store, which answers on later frames, is given the
+    /// prices of the products the shop registers.
     /// </summary>
     static ShopMenu OpenShop(string bundlePrice = "$4.99")
     {
-        string[] packs = { "t02_soft", "t05_soft", "t10_soft", "t02_hard", "t05_hard", "t10_hard" };
-        for (int i = 0; i < packs.Length; i++)
-        {
-            Store.AddProductDetails(Sku + packs[i], "$" + (i % 3 + 1) + ".99");
-        }
-        Store.AddProductDetails(Sku + "t05_nbp", bundlePrice);
         MenuManager.Instance.ChangeState(MenuState.ShopMenu);
-        return Open<ShopMenu>();
+        ShopMenu shop = Open<ShopMenu>();
+        ProductData[] products = shop.GetProductData();
+        for (int i = 0; i < products.Length; i++)
+        {
+            Store.AddProductDetails(products[i].productIdentifier, i == (int)StoreProduct.EpicBundle ? bundlePrice : "$" + (i % 3 + 1) + ".99");
+        }
+        return shop;
     }
 
     static string Price(GameObject button)
@@ -73,7 +72,7 @@ public class ShopTests : SceneTest
         Tap(shop.btnCoinsMedium);
         Assert.Equal(3000, Profile.Instance.GetCoins());
         Assert.Equal(3000, PlayerStats.Instance.GetUnmodifiedPlayerStat(Stat.CoinsPurchased));
-        Assert.False(Store.inventory.IsProductPurchased(Sku + "t05_soft"));
+        Assert.False(Store.inventory.IsProductPurchased(shop.GetProductData()[(int)StoreProduct.Tasty_Coins].productIdentifier));
         Assert.True(Profile.Instance.HasPurchasedItem());
         Assert.True(shop.btn_back.activeSelf);
     }
