@@ -105,9 +105,7 @@ public class ProgressTests : SceneTest
     DevPanel OpenDevPanel()
     {
         AppManager.Instance.AllowDebugOptions = true;
-        AppManager.Instance.GoTo(AppState.Endless);
-        Engine.Run(0.5f);
-        Tap(Open<SlotMachine>().btnGoSkate);
+        StartRun();
         Tap(Open<GameplayMenu>().btn_pause);
         Tap(Open<PauseMenu>().btn_devpanel);
         return Open<DevPanel>();

@@ -291,13 +291,6 @@ public class RunTests : SceneTest
 
     // ------------------------------------------------------------------ helpers
 
-    static void StartRun()
-    {
-        AppManager.Instance.GoTo(AppState.Endless);
-        Engine.Run(0.5f);
-        Tap(Open<SlotMachine>().btnGoSkate);
-    }
-
     static GameObject TriggerBox(string name, Vector3 position)
     {
         GameObject box = new GameObject(name);

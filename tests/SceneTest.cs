@@ -35,6 +35,16 @@ public abstract class SceneTest : IDisposable
         Engine.Run(0.2f);
     }
 
+    /// <summary>
+    /// An endless run, started from the slot machine's Go Skate once it has popped in.
+    /// </summary>
+    protected static void StartRun()
+    {
+        AppManager.Instance.GoTo(AppState.Endless);
+        Engine.Run(0.5f);
+        Tap(Open<SlotMachine>().btnGoSkate);
+    }
+
     protected static T Open<T>() where T : Component
     {
         return Scene.Open<T>();

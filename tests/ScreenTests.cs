@@ -359,13 +359,6 @@ public class ScreenTests : SceneTest
 
     // ------------------------------------------------------------------ helpers
 
-    static void StartRun()
-    {
-        AppManager.Instance.GoTo(AppState.Endless);
-        Engine.Run(0.5f);
-        Tap(Open<SlotMachine>().btnGoSkate);
-    }
-
     /// <summary>Nothing in this version opens practice; this is what its caller would do.</summary>
     static void StartPractice()
     {

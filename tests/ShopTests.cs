@@ -143,9 +143,7 @@ public class ShopTests : SceneTest
     [Fact]
     public void TheStoreOpenedFromTheHudPausesGameTimeAndReturnsToTheHud()
     {
-        AppManager.Instance.GoTo(AppState.Endless);
-        Engine.Run(0.5f);
-        Tap(Open<SlotMachine>().btnGoSkate);
+        StartRun();
         Tap(Open<GameplayMenu>().btn_drink_add);
         Assert.Equal(MenuState.ShopMenu, Screen);
         Assert.Equal(0f, TimeManager.Instance.DeltaGameTime());
