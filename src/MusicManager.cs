@@ -22,11 +22,6 @@ public class MusicManager : MonoBehaviour
     private float fadeTime;
     private float fadeElapsed;
 
-    public SongName CurrentSong
-    {
-        get { return currentSong; }
-    }
-
     void Awake()
     {
         Instance = this;

@@ -34,7 +34,6 @@ namespace UnityEngine
 
         internal static float deltaTime, time, realtime, timeScale = 1f;
         internal static int frameCount;
-        internal static int screenWidth = 1920, screenHeight = 1080;
 
         class Timer
         {
@@ -45,9 +44,6 @@ namespace UnityEngine
 
         /// <summary>Exceptions the scripts' messages threw; Unity logs them and goes on, and so does this loop.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-
-        /// <summary>The last address Application.OpenURL was asked to open.</summary>
-        public static string OpenedUrl { get; internal set; }
 
         /// <summary>Set once Application.Quit has been called.</summary>
         public static bool QuitRequested { get; internal set; }
@@ -74,11 +70,8 @@ namespace UnityEngine
             deltaTime = time = realtime = 0f;
             timeScale = 1f;
             frameCount = 0;
-            screenWidth = 1920;
-            screenHeight = 1080;
             PlayerPrefs.DeleteAll();
             Random.generator = new System.Random(Seed);
-            OpenedUrl = null;
             QuitRequested = false;
             Errors.Clear();
         }
@@ -89,12 +82,6 @@ namespace UnityEngine
             GameObject go = new GameObject(name);
             go.isAsset = true;
             return go;
-        }
-
-        public static void SetScreen(int width, int height)
-        {
-            screenWidth = width;
-            screenHeight = height;
         }
 
         public static void TouchDown(int fingerId, Vector2 position) { fingers[fingerId] = position; }

@@ -16,7 +16,7 @@ namespace UnityEngine
         public static int frameCount { get { return Engine.frameCount; } }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
@@ -34,7 +34,7 @@ namespace UnityEngine
         public TouchPhase phase { get; }
     }
 
-    public enum KeyCode { None, Escape, Space, S }
+    public enum KeyCode { None, Escape, S }
 
     /// <summary>Reads what the host fed for the current frame. Touches also drive the mouse, as on a phone.</summary>
     public static class Input
@@ -50,10 +50,11 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return Engine.frameKeys.Contains(key); }
     }
 
+    /// <summary>A 1920 x 1080 phone screen held sideways.</summary>
     public static class Screen
     {
-        public static int width { get { return Engine.screenWidth; } }
-        public static int height { get { return Engine.screenHeight; } }
+        public static int width { get { return 1920; } }
+        public static int height { get { return 1080; } }
     }
 
     public enum RuntimePlatform { Android }
@@ -65,11 +66,7 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static int targetFrameRate { get; set; } = -1;
 
-        public static void OpenURL(string url)
-        {
-            Debug.Log("OpenURL " + url);
-            Engine.OpenedUrl = url;
-        }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
         public static void Quit() { Engine.QuitRequested = true; }
     }
@@ -82,11 +79,8 @@ namespace UnityEngine
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
         public static void SetInt(string key, int value) { values[key] = value; }
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
     }
