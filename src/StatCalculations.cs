@@ -143,8 +143,7 @@ public class StatCalculations : MonoBehaviour
 	public void CalculateManual() {
 		float val = Skater.Instance.GetSkaterData().inManualDragLvl10 - Skater.Instance.GetSkaterData().inManualDragLvl00;
 		val /= numStatModifiers;
-		// Interpolates manual drag with the grind stat, not StatManual.
-		val = (PlayerStats.Instance.GetStat(Stat.StatGrind) * val) + Skater.Instance.GetSkaterData().inManualDragLvl00;
+		val = (PlayerStats.Instance.GetStat(Stat.StatManual) * val) + Skater.Instance.GetSkaterData().inManualDragLvl00;
 		val /= 100; // Scaled down so the data values don't need to be so low
 		Skater.Instance.GetSkaterData().inManualDragMod = val;
 	}

@@ -65,7 +65,7 @@ public class RunTests : SceneTest
         Assert.Equal(0.7f, data.timeToSpin360Mod, 3);
         Assert.Equal(35f, data.spinRotationLeewayMod, 3);
         Assert.Equal(0.3f, data.onRailDragMod, 3);
-        Assert.Equal(0.3f, data.inManualDragMod, 3);
+        Assert.Equal(0.1f, data.inManualDragMod, 3);
         Assert.Equal(1.3f, data.trickSpeed, 3);
     }
 
