@@ -111,10 +111,10 @@ public class ShortRunMenu : Menu
 
         if (fingerSelection == btnBack)
         {
-            // Both branches close the menu; the spots menu state does not change what Back does.
             if (isSpotsMenuOpen)
             {
-                CloseShortRunMenu();
+                SoundManager.Instance.Play(UISound.UISelect);
+                CloseSpotsMenu();
             }
             else
             {

@@ -337,7 +337,8 @@ public class SlotMachine : Menu
 		else if (isFreeSpinAvailable == true)
 		{
 			SetFreeSpinAvailable(false);
-			Profile.Instance.SetLastSpinDateTime(System.DateTime.Now);
+			lastFreeSpinDateTime = System.DateTime.Now;
+			Profile.Instance.SetLastSpinDateTime(lastFreeSpinDateTime);
 		}
 		else if (Profile.Instance.GetCoins() >= _spinCost)
 		{

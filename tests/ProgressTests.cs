@@ -216,6 +216,7 @@ public class ProgressTests : SceneTest
         Assert.False(slots.btnGoSkate.activeSelf);
 
         Engine.Run(2.5f);
+        Assert.Equal("100", slots.spinBtnMsg.text);
         BonusType[] bonuses = Bonuses(slots);
         Assert.Equal(3, bonuses.Distinct().Count());
         Assert.All(Enum.GetValues<BonusType>(), bonus => Assert.Equal(bonuses.Contains(bonus) ? 1 : 0, score.GetBonusLevel(bonus)));
@@ -449,6 +450,17 @@ public class ProgressTests : SceneTest
         Assert.Equal(MenuState.MainMenu, Screen);
         Assert.Equal(120, StatOf(Stat.TotalDistance));
         Assert.False(ShortRunManager.Instance.enabled);
+    }
+
+    [Fact]
+    public void BackFromACitysSpotsReturnsToTheCities()
+    {
+        ShortRunMenu menu = OpenShortRuns();
+        Tap(menu.btnCity1);
+        Tap(menu.btnBack);
+        Assert.Equal(MenuState.ShortRunMenu, Screen);
+        Assert.Equal(menu.onScreenLocation.transform.position, menu.citiesSubMenu.transform.position);
+        Assert.True(Playing("UISelect"));
     }
 
     [Theory]
