@@ -34,16 +34,16 @@ public class SoundManager : MonoBehaviour
     public void Play(SPFXSound sound, bool loop = false) { Play((int)sound, sound.ToString(), loop); }
 
     /// <summary>
-    /// Plays one member from first to last, both included, picked by value.
+    /// Plays one member from first (included) to last (excluded), picked by value.
     /// </summary>
     public void PlayRandom(UISound first, UISound last)
     {
-        Play((UISound)Random.Range((int)first, (int)last + 1));
+        Play((UISound)Random.Range((int)first, (int)last));
     }
 
     public void PlayRandom(SFXSound first, SFXSound last)
     {
-        Play((SFXSound)Random.Range((int)first, (int)last + 1));
+        Play((SFXSound)Random.Range((int)first, (int)last));
     }
 
     /// <summary>

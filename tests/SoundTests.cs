@@ -69,11 +69,11 @@ public class SoundTests : SceneTest
     {
         for (int i = 0; i < 40; i++)
         {
-            SoundManager.Instance.PlayRandom(SFXSound.SFXBodyHit1, SFXSound.SFXBodyHit4);
+            SoundManager.Instance.PlayRandom(SFXSound.SFXBodyHit1, SFXSound.SFXPlayerHitLp);
             SoundManager.Instance.PlayRandom(UISound.UIStoreCoinsSimple, UISound.UIStoreCoins04);
         }
         string[] played = PlayingSources().Select(s => s.clip.name).Distinct().OrderBy(n => n).ToArray();
-        string[] range = { "SFXBodyHit1", "SFXBodyHit2", "SFXBodyHit3", "SFXBodyHit4", "UIStoreCoins01", "UIStoreCoins02", "UIStoreCoins03", "UIStoreCoins04", "UIStoreCoinsSimple" };
+        string[] range = { "SFXBodyHit1", "SFXBodyHit2", "SFXBodyHit3", "SFXBodyHit4", "UIStoreCoins01", "UIStoreCoins02", "UIStoreCoins03", "UIStoreCoinsSimple" };
         Assert.Equal(range, played);
     }
 
