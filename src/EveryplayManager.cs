@@ -35,8 +35,8 @@ public class EveryplayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// NotAvailable while recording is unavailable; otherwise the saved setting, Unset (0) when
-    /// none was saved.
+    /// NotAvailable while recording is unavailable; otherwise the saved setting, Off when none was
+    /// saved.
     /// </summary>
     public EveryplayCommentarySetting GetEveryplayCommentarySetting()
     {
@@ -44,7 +44,7 @@ public class EveryplayManager : MonoBehaviour
         {
             return EveryplayCommentarySetting.NotAvailable;
         }
-        return (EveryplayCommentarySetting)SaveData.GetInt(commentaryKey);
+        return (EveryplayCommentarySetting)SaveData.GetInt(commentaryKey, (int)EveryplayCommentarySetting.Off);
     }
 
     public void SetEveryplayCommentary(EveryplayCommentarySetting setting)

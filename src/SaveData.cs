@@ -3,14 +3,14 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Typed access to PlayerPrefs. Unset keys read as 0, false, string.Empty, DateTime.MinValue or an
-/// empty array.
+/// Typed access to PlayerPrefs. Unset keys read as 0 (or the default given), false, string.Empty,
+/// DateTime.MinValue or an empty array.
 /// </summary>
 public static class SaveData
 {
-    public static int GetInt(string key)
+    public static int GetInt(string key, int defaultValue = 0)
     {
-        return PlayerPrefs.GetInt(key, 0);
+        return PlayerPrefs.GetInt(key, defaultValue);
     }
 
     public static void SetInt(string key, int value)

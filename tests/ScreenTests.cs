@@ -220,6 +220,7 @@ public class ScreenTests : SceneTest
     {
         SaveData.SetBool(SaveDataKey.EveryplayEnabled.ToString(), true);
         SettingsMenu settings = OpenSettingsFromTheMainMenu();
+        Assert.Equal("Off: No commentary is recorded while you play", settings.everyplayCommentaryMenu.descriptionText.text);
         Everyplay.grantFaceCamPermission = false;
         Tap(settings.btn_everyplay_cam);
         Assert.Equal(EveryplayCommentarySetting.Off, EveryplayManager.Instance.GetEveryplayCommentarySetting());
