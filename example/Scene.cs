@@ -49,7 +49,9 @@ public static class Scene
         managers.AddComponent<PerkManager>();
         managers.AddComponent<AchievementManager>();
         managers.AddComponent<SoundManager>().clips = Clips(typeof(UISound), typeof(HUDSound), typeof(VOSound), typeof(SFXSound), typeof(SPFXSound));
-        managers.AddComponent<MusicManager>().songs = Clips(typeof(SongName));
+        MusicManager music = Node("Music", root, Vector3.zero).AddComponent<MusicManager>();
+        music.songs = Clips(typeof(SongName));
+        music.ambienceClip = AudioClip.Create("ambience", 22050, 1, 44100, false);
         managers.AddComponent<EveryplayManager>();
         managers.AddComponent<MenuManager>().menuPrefabs = MenuPrefabs();
         managers.AddComponent<AppManager>();
