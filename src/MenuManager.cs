@@ -33,7 +33,6 @@ public class MenuManager : MonoBehaviour
     {
         Debug.Log("MenuManager: " + menuState + " -> " + state);
         previousMenuState = menuState;
-        menuState = state;
         if (subMenu)
         {
             Destroy(subMenu);
@@ -52,6 +51,8 @@ public class MenuManager : MonoBehaviour
         {
             currentMenu.GetComponent<ShopMenu>().OpenShopMenu();
         }
+        // Set after the shop has opened, which reads the screen it was opened from.
+        menuState = state;
         if (currentMenu && state == MenuState.StatsMenu)
         {
             currentMenu.GetComponent<StatsMenu>().OpenStatsMenu(true);

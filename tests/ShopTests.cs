@@ -78,6 +78,16 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
+    public void TheStoreOpenedFromTheSlotMachineReportsItsContext()
+    {
+        AppManager.Instance.GoTo(AppState.Endless);
+        Engine.Run(0.8f);
+        string log = Logged(() => Tap(Open<SlotMachine>().btn_drink_add));
+        Assert.Equal(MenuState.ShopMenu, Screen);
+        Assert.Contains("storeContext is Slot_Machine", log);
+    }
+
+    [Fact]
     public void TheBundleGivesCoinsAndSodasOnceAndItsDealAndTheReminderStayAway()
     {
         ShopMenu shop = OpenShop();
