@@ -80,7 +80,7 @@ public class StatRow
 	{
 		if (statvalue < 10)
 		{
-			// Assumes the UISound values from UICareerPt1 onward are consecutive, one per level.
+			// Assumes UIMenuSkillUpgradeLvl1 to Lvl10 are consecutive UISound values, one per level.
 			SoundManager.Instance.Play((UISound)((int)UISound.UIMenuSkillUpgradeLvl1 + statvalue));
 			isPlayFx = true;
 			++statvalue;
