@@ -43,7 +43,7 @@ public class DailyRewardManager : Menu
             transform.Find("lbl_heyskater").gameObject.SetActive(false);
             transform.Find("lbl_playeveryday").gameObject.SetActive(false);
         }
-        else if (timeSinceLastReward == 1 || Profile.Instance.GetNextDailyRewardIndex() == 0) // Player has not collected a reward for one day
+        else if (timeSinceLastReward == 1 || (Profile.Instance.GetNextDailyRewardIndex() == 0 && timeSinceLastReward != 0)) // Player has not collected a reward for one day
         {
             transform.Find("lbl_heyskater").gameObject.SetActive(false);
             transform.Find("lbl_playeveryday").gameObject.SetActive(false);
@@ -82,17 +82,16 @@ public class DailyRewardManager : Menu
 
             // Hide checkboxes of rewards not collected yet
             // If current block index is not lower than the next index, it has not been collected.
-            if (i >= nextRewardIndex){
-                block.Find("checkbox").gameObject.SetActive(false);
-            }
+            block.Find("checkbox").gameObject.SetActive(i < nextRewardIndex);
 
 
             GameObject collectBtn = block.Find("btn_collect" + (i + 1)).gameObject;
 
             bool enableCollect = false; // auxiliary var to define if the Next Reward belongs to the actual day
 
-            // Day 1 is always collectable when it is next, whatever time has passed.
-            if (i == 0 && nextRewardIndex == 0) // Next Reward index is 0
+            // Day 1 is collectable when it is next, unless a reward was collected today (day 5
+            // wraps the index back to day 1).
+            if (i == 0 && nextRewardIndex == 0 && timeSinceLastReward != 0) // Next Reward index is 0
             {
                 enableCollect = true;
             }

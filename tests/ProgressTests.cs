@@ -98,6 +98,13 @@ public class ProgressTests : SceneTest
         Assert.True(Playing("UIStoreCans"));
         Assert.True(AchievementManager.Instance.IsUnlocked(AchievementName.Skateboarding_Is_Fun));
         Assert.Equal(0, Profile.Instance.GetNextDailyRewardIndex());
+        Assert.False(CollectButton(screen, 1).activeSelf);
+
+        // Day 1 comes round again tomorrow, not on the day 5 was collected.
+        screen = OpenDailyRewards(0, TimeSpan.Zero);
+        Assert.Equal("Tomorrow", Day(screen, 1, "day").GetComponent<exSpriteFont>().text);
+        Engine.Run(5.1f);
+        Assert.Equal(MenuState.MainMenu, Screen);
     }
 
     // ------------------------------------------------------------------ dev panel
