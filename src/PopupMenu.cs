@@ -37,7 +37,8 @@ public class PopupMenu : Menu
     {
         fingerSelection = PickObject(fingerPos);
         // The picked object is handled after a 0.1 second delay; a second tap within that time
-        // replaces the selection before it is read.
+        // replaces the selection and cancels the first, pending click.
+        CancelInvoke("HandleButtonClick");
         Invoke("HandleButtonClick", 0.1f);
     }
 

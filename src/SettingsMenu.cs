@@ -125,8 +125,9 @@ public class SettingsMenu : Menu
     private void FingerGestures_OnFingerTap(int fingerIndex, Vector2 fingerPos)
     {
         // The tap is handled 0.1 seconds later in HandleButtonClick, using whatever was selected
-        // last.
+        // last; a second tap inside that time cancels the first.
         fingerSelection = PickObject(fingerPos);
+        CancelInvoke("HandleButtonClick");
         Invoke("HandleButtonClick", 0.1f);
     }
     #endregion

@@ -146,6 +146,7 @@ public class ShopMenu : MonoBehaviour {
 		if (Physics.Raycast(ray, out rayHit, 50f)) {
 			if(rayHit.collider.gameObject != null) {
 				_touchedObject = rayHit.collider.gameObject;
+				CancelInvoke("HandleButtonPress");
 				Invoke("HandleButtonPress", 0.1f);
 				
 			}

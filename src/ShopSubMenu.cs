@@ -101,6 +101,7 @@ public class ShopSubMenu : Menu
     {
         fingerSelection = PickObject(fingerPos);
         // The pick is handled after 0.1 seconds, so a second quick tap replaces the first.
+        CancelInvoke("HandleButtonClick");
         Invoke("HandleButtonClick", 0.1f);
     }
         

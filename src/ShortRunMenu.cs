@@ -48,6 +48,7 @@ public class ShortRunMenu : Menu
     private void FingerGestures_OnFingerTap(int fingerIndex, Vector2 fingerPos)
     {
         fingerSelection = PickObject(fingerPos);
+        CancelInvoke("HandleButtonClick");
         Invoke("HandleButtonClick", 0.1f);
     }
 

@@ -288,8 +288,10 @@ public class SlotMachine : Menu
 	void FingerGestures_OnFingerTap(int fingerIndex, Vector2 fingerPos)
 	{
 		// The target is picked at tap time, but the click is handled 0.1 s later. A second tap
-		// inside that window overwrites fingerSelection, so only the last tap is acted on.
+		// inside that window overwrites fingerSelection and cancels the pending click, so only the
+		// last tap is acted on, once.
 		fingerSelection = PickObject(fingerPos);
+		CancelInvoke("HandleButtonClick");
 		Invoke("HandleButtonClick", 0.1f);
 	}
 

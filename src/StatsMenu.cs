@@ -281,6 +281,9 @@ public class StatsMenu : Menu
 
     private void FingerGestures_OnFingerTap(int fingerIndex, Vector2 fingerPos)
     {
+        // A second tap inside the 0.1 s below cancels the first, pending click, as it replaces
+        // the selection that click would read.
+        base.CancelInvoke("HandleButtonClick");
         this.fingerSelection = base.PickObject(fingerPos);
         if (this.fingerSelection == null)
         {
@@ -311,8 +314,8 @@ public class StatsMenu : Menu
 
     private void HandleButtonClick()
     {
-        // fingerSelection is read here, 0.1 s after the tap that set it, so a second tap inside
-        // that window replaces the target both pending calls act on.
+        // fingerSelection is read here, 0.1 s after the tap that set it; a second tap inside that
+        // window cancels this call and replaces the target.
         if (this.fingerSelection.name == "btn_plus")
         {
             iTween.PunchScale(this.fingerSelection, iTween.Hash(new object[] { "amount", Vector3.one * 1.5f, "time", 0.5f }));

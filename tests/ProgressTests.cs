@@ -270,9 +270,11 @@ public class ProgressTests : SceneTest
         Assert.Equal(60, Coins);
         Assert.True(slots.btnGoSkate.activeSelf);
 
-        Profile.Instance.AddCoins(40, true);
+        // A double tap spins once.
+        Profile.Instance.AddCoins(140, true);
+        Scene.Tap(slots.btnSpin);
         Tap(slots.btnSpin);
-        Assert.Equal(0, Coins);
+        Assert.Equal(100, Coins);
         Assert.False(slots.btnGoSkate.activeSelf);
     }
 
