@@ -254,8 +254,14 @@ public class EndGameMenu : Menu
 	/// </summary>
 	void FinishUpdatingMenu()
 	{
-		// Stops every running tally. Stopped tallies never reach their own high-score check.
+		// Stops every running tally, with its sound. A stopped coin tally never reaches its own
+		// high-score check, so it runs here.
+		if(!tallyTotalsComplete)
+			CheckForHighScoreAward();
 		StopCoroutine("TallyTotals");
+		SoundManager.Instance.Stop((int)UISound.UITallyDistanceLp);
+		SoundManager.Instance.Stop((int)UISound.UITallyScoreLp);
+		SoundManager.Instance.Stop((int)UISound.UITallyCoinLp);
 		tallyTotalsCompleteCount = 3;
 		
 		// Cancels the opening pop of the Next button and resets its scale before popping it again,
@@ -298,7 +304,9 @@ public class EndGameMenu : Menu
 	void FingerGestures_OnFingerTap (int fingerIndex, Vector2 fingerPos)
 	{
 		fingerSelection = PickObject(fingerPos);
-		// The button is acted on 0.1s after the tap, using the selection stored here.
+		// The button is acted on 0.1s after the tap, using the selection stored here. A second tap
+		// inside that time replaces the first.
+		CancelInvoke("HandleButtonClick");
 		Invoke("HandleButtonClick", 0.1f);
 	}
 	

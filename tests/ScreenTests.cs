@@ -279,13 +279,15 @@ public class ScreenTests : SceneTest
     {
         EndRunByBailAt(1234.6f);
         EndGameMenu end = Open<EndGameMenu>();
-        Engine.Run(0.6f);
+        Engine.Run(0.55f);
         Assert.InRange(int.Parse(end.lbl_distance_value.text), 1, 1233);
         Assert.Equal(string.Empty, end.lbl_score_value.text);
         Assert.False(end.btnExitRetry.activeSelf);
 
         Tap(end.btnExitNext);
         Assert.Equal(new[] { "1,234", "00", "00" }, Totals(end));
+        Assert.False(Playing("UITallyDistanceLp"));
+        Assert.True(end.wingsHighScore.activeSelf);
         Assert.True(end.btnExitRetry.activeSelf);
         Assert.Equal(MenuState.EndGameMenu, Screen);
         Engine.Run(1f);
