@@ -229,6 +229,7 @@ public class AdManager : MonoBehaviour
             OnScreenError.Instance.DisplayText("You just got served an ad!", 10.0f);
             SaveData.SetInt(interstitialVideosTodayKey, SaveData.GetInt(interstitialVideosTodayKey) + 1);
             SaveData.SetDateTime(lastInterstitialVideoDateKey, DateTime.Now);
+            MenuManager.Instance.ChangeState(nextMenuState);
         }
         else
         {
@@ -271,8 +272,8 @@ public class AdManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only a normal close moves the menu on and shows the reminder; a status error leaves
-	/// nextMenuState unapplied.
+	/// A normal close moves the menu on and shows the reminder; a status error moves the menu on
+	/// without the reminder.
 	/// </summary>
 	public void OnSPInterstitialStatusCloseReceived (string closeReason)
 	{
@@ -289,6 +290,9 @@ public class AdManager : MonoBehaviour
 		// Method called after an error occurs when trying to open the ad
 		Debug.Log ("AdManager:: OnSPInterstitialStatusErrorReceived: Error: " + message);
 		isInterstitialVideoAvailable = false;
+		// The ad was counted when shown, so it is taken back off today's count.
+		SaveData.SetInt (interstitialVideosTodayKey, SaveData.GetInt (interstitialVideosTodayKey) - 1);
+		MenuManager.Instance.ChangeState(nextMenuState);
 	}
 
     public void ShowAdFreeReminder()

@@ -271,6 +271,11 @@ public class ShopTests : SceneTest
         ads.ShowInterstitialAd();
         Assert.Equal(MenuState.ShopSubMenu, Screen);
         Assert.Equal(1, SaveData.GetInt("InterstitialVideosToday"));
+
+        // An ad that fails to open moves the menu on too.
+        ads.SetNextMenuState(MenuState.MainMenu);
+        ads.OnSPInterstitialStatusErrorReceived("no fill");
+        Assert.Equal(MenuState.MainMenu, Screen);
     }
 
     /// <summary>
