@@ -37,6 +37,7 @@ public class SoundEffect : MonoBehaviour
 
         this.audioSource.clip = audioClip;
         this.audioSource.volume = volume;
+        this.audioSource.loop = false;
         this.audioSource.Play();
         this.isPaused = false;
         this.enabled = true;
@@ -53,8 +54,8 @@ public class SoundEffect : MonoBehaviour
             if (audioClip != this.audioSource.clip ||
                 this.audioSource.isPlaying == false)
             {
-                this.audioSource.loop = true;
                 this.Play(audioClip, volume);
+                this.audioSource.loop = true;
             }
         }
     }

@@ -57,6 +57,16 @@ public class SoundTests : SceneTest
     }
 
     [Fact]
+    public void AOneShotOnAnEffectThatLoopedBeforeEndsWithItsClip()
+    {
+        SoundManager.Instance.Play(SFXSound.SFXPlayerHitLp, true);
+        PlayingSources().Single().GetComponent<SoundEffect>().Pause();
+        SoundManager.Instance.Play(UISound.UISelect);
+        Engine.Run(1f);
+        Assert.Empty(PlayingSources());
+    }
+
+    [Fact]
     public void NothingPlaysWithSoundEffectsOff()
     {
         Profile.Instance.SetSoundEffectsEnabled(false);
