@@ -41,6 +41,7 @@ public class EveryplayCommentaryMenu : MonoBehaviour
 			btn_toggle_mic_spritesheet.transform.position = btn_toggle_cam_spritesheet.transform.position;
 			btn_toggle_mic_spritesheet.transform.position += Vector3.left * 0.5f;
 				
+			btn_toggle_off_spritesheet.transform.position = btn_toggle_cam_spritesheet.transform.position;
 			btn_toggle_off_spritesheet.transform.position += Vector3.right * 0.5f;
 				
 			btn_toggle_cam_spritesheet.gameObject.SetActive(false);

@@ -108,8 +108,9 @@ public class PauseMenu : Menu {
 	public float my_timer {set; get;}
 	
 	void Update() {
-		// Escape (the Android back key) resumes, matching the resume button.
-		if(Input.GetKeyDown(KeyCode.Escape))
+		// Escape (the Android back key) resumes, matching the resume button, unless a sub menu is
+		// open, as taps are ignored then too.
+		if(Input.GetKeyDown(KeyCode.Escape) && !isSubMenuOpen)
         {
             ResumePlay();
 		}
@@ -180,7 +181,8 @@ public class PauseMenu : Menu {
 	void FingerGestures_OnFingerTap( int fingerIndex, Vector2 fingerPos ) {
 		fingerSelection = PickObject( fingerPos );
         // The tap is handled 0.1 s later rather than at once; fingerSelection is shared state, so
-        // a second tap inside that window overwrites it before the first is handled.
+        // a second tap inside that window overwrites it and cancels the first, pending click.
+        CancelInvoke("HandleButtonClick");
         Invoke("HandleButtonClick", 0.1f);
     }
 

@@ -19,7 +19,9 @@ public class ScreenPlacement : MonoBehaviour
 	{
 		if (!orthoCam)
 		{
-			orthoCam = GameObject.FindGameObjectWithTag("OrthoCam").camera;
+			GameObject camObject = GameObject.FindGameObjectWithTag("OrthoCam");
+			if (camObject)
+				orthoCam = camObject.camera;
 		}
 	}
 

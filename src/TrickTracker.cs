@@ -63,7 +63,7 @@ public class TrickTracker : MonoBehaviour
 		TimeSpan since = DateTime.Now.Subtract(t.lastTrickTime);
 		// Integer division comes before the float conversion, so whole timeouts count. With
 		// timeout 2 and 5 seconds elapsed, 5/2 gives 2 tiers lost.
-		float tiersLost = ((int)since.TotalSeconds / timeout) * 1.0f;
+		float tiersLost = ((long)since.TotalSeconds / timeout) * 1.0f;
 		// The first trick after a reset measures from DateTime.MinValue, so it loses the full
 		// number of tiers.
 		tiersLost = Mathf.Clamp(tiersLost, 0.0f, (float)trickDegradationTier.Length);
