@@ -25,7 +25,7 @@ public class EndGameMenu : Menu
 	static Color32 hotPinkColor = new Color32(0xe9, 0x05, 0x8e, 255); // E9 05 8E
 	static Color32 brightBlueColor = new Color32(0x01, 0x8d, 0xc9, 255); // 01 8D C9
 	
-	private int tmpdist;
+	private int finalDistance;
 	private int tallyTotalsCompleteCount;
 	private HighScoreDataType highScoreDataType;
 	private bool tallyTotalsComplete
@@ -87,10 +87,10 @@ public class EndGameMenu : Menu
 		
 		 // Truncated once and kept, so the count-up and the final label in FinishUpdatingMenu show
 		 // the same whole number.
-		 tmpdist = (int)new_total_dist;
+		 finalDistance = (int)new_total_dist;
 			
 		Hashtable dict_dist = new Hashtable();
-		dict_dist.Add("total", tmpdist);
+		dict_dist.Add("total", finalDistance);
 		dict_dist.Add("ex_txt", lbl_distance_value);
 		// The delays stagger the tallies at 0.5s, 1.5s and 2.5s: distance, then score, then coins.
 		dict_dist.Add("delay", 0.5f);
@@ -163,21 +163,21 @@ public class EndGameMenu : Menu
 	}
 	
 	/// <summary>
-	/// Counts a label up to ht["total"] in steps of a tenth of the total, then shows the exact
+	/// Counts a label up to tallyArgs["total"] in steps of a tenth of the total, then shows the exact
 	/// value with separators and counts itself complete.
 	/// </summary>
-	IEnumerator TallyTotals(Hashtable ht)
+	IEnumerator TallyTotals(Hashtable tallyArgs)
 	{
-		int new_total = (int)ht["total"];
-		exSpriteFont ui_total = (exSpriteFont)ht["ex_txt"];
-		float delay = (float)ht["delay"];
+		int new_total = (int)tallyArgs["total"];
+		exSpriteFont ui_total = (exSpriteFont)tallyArgs["ex_txt"];
+		float delay = (float)tallyArgs["delay"];
 		// Unboxed through int before the enum cast; the hashtable holds the value boxed as
 		// UISound.
-		UISound uiSound = (UISound)((int)ht["UISound"]);
+		UISound uiSound = (UISound)((int)tallyArgs["UISound"]);
 		
 		yield return new WaitForSeconds(delay);
 		
-		int tmp_total = 0;
+		int shownTotal = 0;
 		
 		// Ten percent per step, at least 1. For example, a total of 1234 gives steps of 123, so
 		// the label passes 1230 and then 1353 before the loop ends. The exact figure is written
@@ -187,11 +187,11 @@ public class EndGameMenu : Menu
 		SoundManager.Instance.Play(uiSound);
 		// A total of 0 or less skips the loop entirely and goes straight to the finish sound and
 		// final text.
-		while(tmp_total < new_total)
+		while(shownTotal < new_total)
 		{
-			tmp_total += add_amt;
+			shownTotal += add_amt;
 			
-			ui_total.text = tmp_total.ToString();
+			ui_total.text = shownTotal.ToString();
 			
 			yield return new WaitForSeconds(0.01f);
 		}
@@ -204,7 +204,7 @@ public class EndGameMenu : Menu
 		particleFx.transform.position = ui_total.transform.position;
 		particleFx.Play();
 		
-		if((bool)ht["isTotalScore"])
+		if((bool)tallyArgs["isTotalScore"])
 		{
 			CheckForHighScoreAward();
 		}
@@ -273,7 +273,7 @@ public class EndGameMenu : Menu
 		btnExitRetry.SetActive(true);
 		iTween.ScaleFrom(btnExitRetry, iTween.Hash("scale", Vector3.zero, "time", 0.75f, "delay", 0.1f, "easetype", iTween.EaseType.easeOutBack));
 	
-		lbl_distance_value.text = tmpdist.ToString("0,0");
+		lbl_distance_value.text = finalDistance.ToString("0,0");
 		lbl_score_value.text = Skater.Instance.GetComponent<ScoreTracker>().GetTotalScore().ToString("0,0");
 		
 		switch(AppManager.Instance.appState)

@@ -29,23 +29,23 @@ public class FingerTracer : MonoBehaviour {
 			lineRenderer.SetPosition(1, lineEnd);
 			
 			// Fades alpha from 1 to 0 over one second, calling updateAlpha with each value.
-			Hashtable ht = new Hashtable();
-			ht.Add("from", 1);
-			ht.Add ("to", 0);
-			ht.Add ("time", 1);
-			ht.Add ("onupdate", "updateAlpha");
-			iTween.ValueTo(gameObject, ht);
+			Hashtable fadeArgs = new Hashtable();
+			fadeArgs.Add("from", 1);
+			fadeArgs.Add ("to", 0);
+			fadeArgs.Add ("time", 1);
+			fadeArgs.Add ("onupdate", "updateAlpha");
+			iTween.ValueTo(gameObject, fadeArgs);
 		}
 
 	}
 
-	public void updateAlpha(float val) {
+	public void updateAlpha(float alpha) {
 		Color color = lineRenderer.material.GetColor("_TintColor");
-		color.a = val;
+		color.a = alpha;
 		lineRenderer.material.SetColor("_TintColor", color);
 
 		// The last value is 0, so the trail removes itself when the fade ends.
-		if (val <= 0f) {
+		if (alpha <= 0f) {
 			DestroyImmediate(gameObject);
 		}
 	}

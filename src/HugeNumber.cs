@@ -42,9 +42,10 @@ public class HugeNumber : MonoBehaviour {
 				scaleDownTimer = 0.0f;
 			}
 			
-			// m runs from 1 to 0, so scale goes from 101x base to base; at m = 0.5 it is 51x.
-			float m = scaleDownTimer / scaleDownDuration;
-			this.transform.localScale = baseScale * ( 1.0f + (1.0f * startScaleMultiplier * (m)) );
+			// scaleFraction runs from 1 to 0, so scale goes from 101x base to base; at 0.5 it is
+			// 51x.
+			float scaleFraction = scaleDownTimer / scaleDownDuration;
+			this.transform.localScale = baseScale * ( 1.0f + (1.0f * startScaleMultiplier * (scaleFraction)) );
 		}
 		else {
 			fadeOutTimer -= Time.deltaTime;
@@ -54,8 +55,8 @@ public class HugeNumber : MonoBehaviour {
 			}
 			else {
 				// Alpha falls from 0.75 to 0 over half a second; the object is destroyed at zero.
-				float m = fadeOutTimer / fadeOutDuration;
-				Color color = new Color( 1.0f, 1.0f, 1.0f, m*startAlpha );
+				float fadeFraction = fadeOutTimer / fadeOutDuration;
+				Color color = new Color( 1.0f, 1.0f, 1.0f, fadeFraction*startAlpha );
 				spriteFont.topColor = color;
 				spriteFont.botColor = color;
 			}

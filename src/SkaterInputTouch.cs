@@ -170,21 +170,21 @@ public class SkaterInputTouch : SkaterInput
         {
             // Remembers the last non-neutral direction, so a swipe that stops and holds still can
             // still trigger manual or nose manual.
-            if (currentSwipeDirection != 0)
+            if (currentSwipeDirection != InputDirection.Neutral)
             {
                 swipeDirectionBeforeTouchStoppedMoving = currentSwipeDirection;
             }
-            int num = 0;
+            int heldButtonCount = 0;
             if (Input.GetMouseButton(0))
             {
-                num++;
+                heldButtonCount++;
             }
             if (Input.GetMouseButton(1))
             {
                 isTwoFingerTouch = true;
-                num++;
+                heldButtonCount++;
             }
-            if (num == 0)
+            if (heldButtonCount == 0)
             {
                 TouchEnd(Input.mousePosition, isTwoFingerTouch);
                 return;
@@ -218,23 +218,23 @@ public class SkaterInputTouch : SkaterInput
     {
         if (isTouchActive)
         {
-            if (currentSwipeDirection != 0)
+            if (currentSwipeDirection != InputDirection.Neutral)
             {
                 swipeDirectionBeforeTouchStoppedMoving = currentSwipeDirection;
             }
-            bool flag = false;
+            bool primaryFingerFound = false;
             for (int i = 0; i < Input.touchCount; i++)
             {
                 if (Input.GetTouch(i).fingerId == primaryFingerID)
                 {
-                    flag = true;
+                    primaryFingerFound = true;
                     currentTouchPosition = Input.GetTouch(i).position;
                     break;
                 }
             }
             // The primary finger has lifted. Its last seen position is used, because the lifted
             // touch is no longer in Input.touches.
-            if (!flag)
+            if (!primaryFingerFound)
             {
                 TouchEnd(currentTouchPosition, isTwoFingerTouch);
                 return;
@@ -320,53 +320,53 @@ public class SkaterInputTouch : SkaterInput
     /// </summary>
     public InputDirection GetSwipeDirection(Vector2 touchEndPosition, bool isDoubleInput)
     {
-        float num = Vector2.Distance(touchStartPosition, touchEndPosition);
-        if (num < minSwipeDistance)
+        float swipeDistance = Vector2.Distance(touchStartPosition, touchEndPosition);
+        if (swipeDistance < minSwipeDistance)
         {
             return InputDirection.Neutral;
         }
         Vector2 delta = touchEndPosition - touchStartPosition;
-        float num2 = Mathf.Atan2(delta.y, delta.x) * Mathf.Rad2Deg;
-        if (num2 < 0f)
+        float swipeAngle = Mathf.Atan2(delta.y, delta.x) * Mathf.Rad2Deg;
+        if (swipeAngle < 0f)
         {
-            num2 += 360f;
+            swipeAngle += 360f;
         }
         if (isDoubleInput)
         {
             // Two-finger swipes snap to four 90-degree sectors centred on the axes. 100 degrees
-            // gives num3 = 2 and num4 = 1, so the result is enum value 10.
-            int num3 = (int)(num2 / 45f);
-            int num4 = (num3 + 1) / 2;
+            // gives octant = 2 and quadrant = 1, so the result is enum value 10.
+            int octant = (int)(swipeAngle / 45f);
+            int quadrant = (octant + 1) / 2;
             // Angles just under 360 round up to sector 4, which wraps to 0 (the sector at 0
             // degrees).
-            if (num4 == 4)
+            if (quadrant == 4)
             {
-                num4 = 0;
+                quadrant = 0;
             }
             // Two-finger directions occupy enum values 9 through 12, after the eight single-finger
             // values.
-            return (InputDirection)(8 + (num4 + 1));
+            return (InputDirection)(8 + (quadrant + 1));
         }
         // Single-finger swipes use eight 45-degree sectors centred on the axes and diagonals. 30
-        // degrees gives num5 = 1 and num6 = 1, so the result is enum value 2. 350 degrees gives 15
-        // and then 8, which wraps to 0 and returns value 1.
-        int num5 = (int)(num2 / 22.5f);
-        int num6 = (num5 + 1) / 2;
-        if (num6 == 8)
+        // degrees gives halfSector = 1 and sector = 1, so the result is enum value 2. 350 degrees
+        // gives 15 and then 8, which wraps to 0 and returns value 1.
+        int halfSector = (int)(swipeAngle / 22.5f);
+        int sector = (halfSector + 1) / 2;
+        if (sector == 8)
         {
-            num6 = 0;
+            sector = 0;
         }
-        return (InputDirection)(num6 + 1);
+        return (InputDirection)(sector + 1);
     }
 
     public bool IsTouchMoving()
     {
-        float num = Vector2.Distance(currentTouchPosition, previousTouchPosition);
-        float num2 = num / Time.deltaTime;
+        float distanceMoved = Vector2.Distance(currentTouchPosition, previousTouchPosition);
+        float touchSpeed = distanceMoved / Time.deltaTime;
         // The ratio reduces to distance / Screen.height, so the touch counts as moving when it
         // travels more than 0.35% of the screen height since the last Cleanup. That is about 3.8
         // pixels at 1080.
-        if (num2 / ((float)Screen.height / Time.deltaTime) > 0.0035f)
+        if (touchSpeed / (Screen.height / Time.deltaTime) > 0.0035f)
         {
             return true;
         }

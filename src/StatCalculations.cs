@@ -36,7 +36,7 @@ public class StatCalculations : MonoBehaviour
 	/// Divisor for every interpolation; it treats each stat as running 0 to 10, so changing it
 	/// rescales all results.
 	/// </summary>
-	private int numStatModifiers = 10;
+	private int numStatModifiers = PlayerStats.MaxUpgradeStat;
 	
 	public float tier1MaxPush { get; set; }
 	public float tier2MaxPush { get; set; }
@@ -100,10 +100,10 @@ public class StatCalculations : MonoBehaviour
 
 		val = (Skater.Instance.GetSkaterData().timeToReachMaxOllieLvl10 - Skater.Instance.GetSkaterData().timeToReachMaxOllieLvl00);
 		// Cast to float so stats below 10 are not truncated to 0 by integer division.
-		float defaultOllieSpeed = PlayerStats.Instance.GetStat(Stat.StatOllie) / (float)numStatModifiers;
+		float statFraction = PlayerStats.Instance.GetStat(Stat.StatOllie) / (float)numStatModifiers;
 		// Interpolates from Lvl00 toward Lvl10, e.g. Lvl00 4, Lvl10 2, stat 5: 4 + 0.5 * (2 - 4) =
 		// 3.
-		Skater.Instance.GetSkaterData().__timeToReachMaxOllie = (Skater.Instance.GetSkaterData().timeToReachMaxOllieLvl00) + (defaultOllieSpeed * val);
+		Skater.Instance.GetSkaterData().__timeToReachMaxOllie = (Skater.Instance.GetSkaterData().timeToReachMaxOllieLvl00) + (statFraction * val);
 		// The perk multiplier is applied after the stat scaling, so it scales the already
 		// interpolated time.
 		Skater.Instance.GetSkaterData().__timeToReachMaxOllie *= PerkManager.Instance.GetOllieChargeTimeMultiplier();
@@ -152,8 +152,8 @@ public class StatCalculations : MonoBehaviour
 		float val = (Skater.Instance.GetSkaterData().trickSpeedLevel10 - Skater.Instance.GetSkaterData().trickSpeedLevel0);
 		// Float cast keeps fractional progress; stat 3 gives 0.3 of the way from level 0 to level
 		// 10.
-		float pval = PlayerStats.Instance.GetStat(Stat.StatTrick) / (float)numStatModifiers;
-		Skater.Instance.GetSkaterData().trickSpeed = (Skater.Instance.GetSkaterData().trickSpeedLevel0) + (val * pval);
+		float statFraction = PlayerStats.Instance.GetStat(Stat.StatTrick) / (float)numStatModifiers;
+		Skater.Instance.GetSkaterData().trickSpeed = (Skater.Instance.GetSkaterData().trickSpeedLevel0) + (val * statFraction);
 	}
 
 	/// <summary>

@@ -26,7 +26,7 @@ public class StatRow
 	int			playerStat;
 	int			purchaseAmount = 0; // record how much it would cost for a new purchase made (used for unlocking new outfits/boards).
 
-	public int priceInt32 { get; set; }
+	public int upgradeCost { get; set; }
 
 	public int statvalue { get; set; }
 
@@ -38,7 +38,7 @@ public class StatRow
 
 		// Both nugget arrays need at least 10 entries. nuggets2 shows saved points, and nuggets
 		// shows points added in this session.
-		for(int i = 0; i < 10; ++i)
+		for(int i = 0; i < PlayerStats.MaxUpgradeStat; ++i)
 		{
 			nuggets[i].gameObject.SetActive(false);
             nuggets2[i].gameObject.SetActive(i < playerStat);
@@ -66,8 +66,8 @@ public class StatRow
 	{
         // statUpgradeCost is indexed by the current level, so it needs 11 entries (0 to 10). Index
         // 10 is still read when the stat is maxed, even though the label then shows "Maxed!".
-        priceInt32 = Skater.Instance.GetSkaterData().statUpgradeCost[statvalue];
-        price.text = statvalue == 10 ? "Maxed!" : priceInt32.ToString();
+        upgradeCost = Skater.Instance.GetSkaterData().statUpgradeCost[statvalue];
+        price.text = statvalue == PlayerStats.MaxUpgradeStat ? "Maxed!" : upgradeCost.ToString();
 
 		if (careerMenu != null)
 		{
@@ -78,7 +78,7 @@ public class StatRow
 	// Return true if increased was successful.
 	public bool Increase()
 	{
-		if (statvalue < 10)
+		if (statvalue < PlayerStats.MaxUpgradeStat)
 		{
 			// Assumes UIMenuSkillUpgradeLvl1 to Lvl10 are consecutive UISound values, one per level.
 			SoundManager.Instance.Play((UISound)((int)UISound.UIMenuSkillUpgradeLvl1 + statvalue));
@@ -88,7 +88,7 @@ public class StatRow
 			nuggets[statvalue-1].gameObject.SetActive(true);
 			// This adds the price for the level before the increment. Decrease subtracts the cost
 			// at the decremented level, which is the same entry, so the totals cancel exactly.
-			purchaseAmount += priceInt32;
+			purchaseAmount += upgradeCost;
 			PlayerStats.Instance.SetStat(rowStat, statvalue);
 
 			SparkleNugget(nuggets[statvalue-1].transform.position);

@@ -47,23 +47,22 @@ public class StatsMenu : Menu
     /// </summary>
     private void AddStat(string name)
     {
-        bool flag = false;
-        int priceInt32 = 0;
-        string str = name;
-        if (str != null)
+        bool increased = false;
+        int price = 0;
+        if (name != null)
         {
-            switch (str)
+            switch (name)
             {
                 case "grind_stat":
                     {
                         // The price is read before Increase runs, so the amount charged is the
                         // price shown before the level changes.
-                        priceInt32 = this.grindStat.priceInt32;
-                        // With too few coins flag stays false and the error sound plays. An
-                        // unknown row name also leaves flag false and gives the same result.
-                        if (Profile.Instance.GetCoins() >= priceInt32)
+                        price = this.grindStat.upgradeCost;
+                        // With too few coins increased stays false and the error sound plays. An
+                        // unknown row name also leaves increased false and gives the same result.
+                        if (Profile.Instance.GetCoins() >= price)
                         {
-                            flag = this.grindStat.Increase();
+                            increased = this.grindStat.Increase();
                             break;
                         }
                         else
@@ -73,10 +72,10 @@ public class StatsMenu : Menu
                     }
                 case "manual_stat":
                     {
-                        priceInt32 = this.manualStat.priceInt32;
-                        if (Profile.Instance.GetCoins() >= priceInt32)
+                        price = this.manualStat.upgradeCost;
+                        if (Profile.Instance.GetCoins() >= price)
                         {
-                            flag = this.manualStat.Increase();
+                            increased = this.manualStat.Increase();
                             break;
                         }
                         else
@@ -86,10 +85,10 @@ public class StatsMenu : Menu
                     }
                 case "ollie_stat":
                     {
-                        priceInt32 = this.ollieStat.priceInt32;
-                        if (Profile.Instance.GetCoins() >= priceInt32)
+                        price = this.ollieStat.upgradeCost;
+                        if (Profile.Instance.GetCoins() >= price)
                         {
-                            flag = this.ollieStat.Increase();
+                            increased = this.ollieStat.Increase();
                             break;
                         }
                         else
@@ -99,10 +98,10 @@ public class StatsMenu : Menu
                     }
                 case "speed_stat":
                     {
-                        priceInt32 = this.speedStat.priceInt32;
-                        if (Profile.Instance.GetCoins() >= priceInt32)
+                        price = this.speedStat.upgradeCost;
+                        if (Profile.Instance.GetCoins() >= price)
                         {
-                            flag = this.speedStat.Increase();
+                            increased = this.speedStat.Increase();
                             break;
                         }
                         else
@@ -112,10 +111,10 @@ public class StatsMenu : Menu
                     }
                 case "spin_stat":
                     {
-                        priceInt32 = this.spinStat.priceInt32;
-                        if (Profile.Instance.GetCoins() >= priceInt32)
+                        price = this.spinStat.upgradeCost;
+                        if (Profile.Instance.GetCoins() >= price)
                         {
-                            flag = this.spinStat.Increase();
+                            increased = this.spinStat.Increase();
                             break;
                         }
                         else
@@ -125,10 +124,10 @@ public class StatsMenu : Menu
                     }
                 case "trick_stat":
                     {
-                        priceInt32 = this.trickStat.priceInt32;
-                        if (Profile.Instance.GetCoins() >= priceInt32)
+                        price = this.trickStat.upgradeCost;
+                        if (Profile.Instance.GetCoins() >= price)
                         {
-                            flag = this.trickStat.Increase();
+                            increased = this.trickStat.Increase();
                             break;
                         }
                         else
@@ -138,14 +137,14 @@ public class StatsMenu : Menu
                     }
             }
         }
-        if (!flag)
+        if (!increased)
         {
             SoundManager.Instance.Play(UISound.UIMenuError);
         }
         else
         {
-            // If priceInt32 is 0 a successful increase is free; nothing here rejects a zero price.
-            Profile.Instance.UseCoins(priceInt32);
+            // If price is 0 a successful increase is free; nothing here rejects a zero price.
+            Profile.Instance.UseCoins(price);
         }
     }
 
@@ -220,62 +219,61 @@ public class StatsMenu : Menu
     /// </summary>
     private void DeleteStat(string name)
     {
-        bool flag = false;
-        int priceInt32 = 0;
-        string str = name;
-        if (str != null)
+        bool decreased = false;
+        int price = 0;
+        if (name != null)
         {
-            switch (str)
+            switch (name)
             {
                 case "grind_stat":
                     {
                         // Decrease runs before the price is read, so the refund uses the price
                         // after the level changes. If price depends on level, this can differ from
                         // what AddStat charged for the same step.
-                        flag = this.grindStat.Decrease();
-                        priceInt32 = this.grindStat.priceInt32;
+                        decreased = this.grindStat.Decrease();
+                        price = this.grindStat.upgradeCost;
                         break;
                     }
                 case "manual_stat":
                     {
-                        flag = this.manualStat.Decrease();
-                        priceInt32 = this.manualStat.priceInt32;
+                        decreased = this.manualStat.Decrease();
+                        price = this.manualStat.upgradeCost;
                         break;
                     }
                 case "ollie_stat":
                     {
-                        flag = this.ollieStat.Decrease();
-                        priceInt32 = this.ollieStat.priceInt32;
+                        decreased = this.ollieStat.Decrease();
+                        price = this.ollieStat.upgradeCost;
                         break;
                     }
                 case "speed_stat":
                     {
-                        flag = this.speedStat.Decrease();
-                        priceInt32 = this.speedStat.priceInt32;
+                        decreased = this.speedStat.Decrease();
+                        price = this.speedStat.upgradeCost;
                         break;
                     }
                 case "spin_stat":
                     {
-                        flag = this.spinStat.Decrease();
-                        priceInt32 = this.spinStat.priceInt32;
+                        decreased = this.spinStat.Decrease();
+                        price = this.spinStat.upgradeCost;
                         break;
                     }
                 case "trick_stat":
                     {
-                        flag = this.trickStat.Decrease();
-                        priceInt32 = this.trickStat.priceInt32;
+                        decreased = this.trickStat.Decrease();
+                        price = this.trickStat.upgradeCost;
                         break;
                     }
             }
         }
-        if (!flag)
+        if (!decreased)
         {
             SoundManager.Instance.Play(UISound.UIMenuError);
         }
         else
         {
             // The refund goes through AddCoins with false; a failed Decrease refunds nothing.
-            Profile.Instance.AddCoins(priceInt32, false);
+            Profile.Instance.AddCoins(price, false);
         }
     }
 
@@ -526,10 +524,9 @@ public class StatsMenu : Menu
 
     private void StatInfo(string name)
     {
-        string str = name;
-        if (str != null)
+        if (name != null)
         {
-            switch (str)
+            switch (name)
             {
                 case "grind_stat":
                     {
