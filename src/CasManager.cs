@@ -58,9 +58,9 @@ public class CasManager : MonoBehaviour
         string outfit = GetCurrentOutfit();
 
         bool foundOutfit = false;
-		foreach(Outfits o in _availableOutfits)
+		foreach(Outfits availableOutfit in _availableOutfits)
 		{
-			if (o.description.Equals(outfit))
+			if (availableOutfit.description.Equals(outfit))
             {
                 foundOutfit = true;
 				break;
@@ -81,9 +81,9 @@ public class CasManager : MonoBehaviour
 		string board = GetCurrentBoard();
         bool foundBoard = false;
 
-		foreach(Boards b in _availableBoards)
+		foreach(Boards availableBoard in _availableBoards)
 		{
-            if (b.description.Equals(board))
+            if (availableBoard.description.Equals(board))
             {
                 foundBoard = true;
 				break;

@@ -17,9 +17,9 @@ public class DailyReward
 	/// The coin and the checkbox are always opposite, so exactly one of them shows: the checkbox
 	/// when collected, the coin when pending.
 	/// </summary>
-	public void Collected(bool iscollected)
+	public void Collected(bool isCollected)
 	{
-		rewardCoin.gameObject.SetActive(!iscollected);
-		rewardCheckbox.gameObject.SetActive(iscollected);
+		rewardCoin.gameObject.SetActive(!isCollected);
+		rewardCheckbox.gameObject.SetActive(isCollected);
 	}
 }

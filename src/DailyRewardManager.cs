@@ -134,12 +134,12 @@ public class DailyRewardManager : Menu
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit, 1000))
             {
-                string id = hit.collider.gameObject.name;
+                string colliderName = hit.collider.gameObject.name;
 
                 // The last character of the collider name is stripped, so this matches
                 // btn_collect1 through btn_collect5 and reads the day from nextRewardIndex, not
                 // from the name.
-                if (id.Substring(0,id.Length-1).Equals("btn_collect"))
+                if (colliderName.Substring(0,colliderName.Length-1).Equals("btn_collect"))
                 {
                     CollectDailyReward();
                 }

@@ -299,7 +299,7 @@ public class GameplayMenu : Menu {
 	
 	public void ShakeXPStar(float shakeAmount) {
 		// The shake is a quarter of the amount on every axis. An amount of 2 shakes by 0.5.
-		float setAmount = shakeAmount/4f;
-		iTween.ShakePosition(_lvlStar.gameObject,new Vector3(setAmount,setAmount,setAmount), 0.5f);
+		float axisShakeAmount = shakeAmount/4f;
+		iTween.ShakePosition(_lvlStar.gameObject,new Vector3(axisShakeAmount,axisShakeAmount,axisShakeAmount), 0.5f);
 	}
 }

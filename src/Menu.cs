@@ -17,7 +17,7 @@ public class Menu : MonoBehaviour
     {
     }
 
-    public virtual void SetPopupDiscription(string discription)
+    public virtual void SetPopupDiscription(string description)
     {
     }
 }

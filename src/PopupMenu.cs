@@ -56,9 +56,9 @@ public class PopupMenu : Menu
     {
         Title.text = title;
     }
-    public override void SetPopupDiscription(string discription)
+    public override void SetPopupDiscription(string description)
     {
-        Discription.text = discription;
+        Discription.text = description;
     }
 
     private void ProcessInput()

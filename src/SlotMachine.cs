@@ -44,8 +44,8 @@ public class SlotMachine : Menu
 	List<BonusItem>         _bonusItems;
 
 	int                     _questionMark;
-	int                     _maxBuy;
-	int                     _maxPurchased;
+	int                     _buySpriteIndex;
+	int                     _purchasedSpriteIndex;
 
 	int                     _currentRespinCost;
 
@@ -62,8 +62,8 @@ public class SlotMachine : Menu
     {
         DefineBonusItems();
 
-        _maxBuy = guiAtlas.GetIndexByName("ui_btn_spinner_buy");
-        _maxPurchased = guiAtlas.GetIndexByName("ui_btn_spinner_buy_grey");
+        _buySpriteIndex = guiAtlas.GetIndexByName("ui_btn_spinner_buy");
+        _purchasedSpriteIndex = guiAtlas.GetIndexByName("ui_btn_spinner_buy_grey");
 
 	    btn_drink_add = transform.Find("slots_border/money_bar/btn_drink_add").gameObject;
 
@@ -264,14 +264,14 @@ public class SlotMachine : Menu
 		btnUpgrade2.parent.collider.enabled = true;
 		btnUpgrade3.parent.collider.enabled = true;
 
-		UpgradeButton[] upgradeButton = new UpgradeButton[]{
+		UpgradeButton[] upgradeButtons = new UpgradeButton[]{
 			btnUpgrade1, btnUpgrade2, btnUpgrade3
 		};
 
 		for (int i = 0; i < slotReels.Length; i++)
 		{
 			scoreTracker.SetBonusLevel(slotReels[i].bonusItem.bonusType, 1);
-			upgradeButton[i].label.text = slotReels[i].bonusItem.upgradePrompt;
+			upgradeButtons[i].label.text = slotReels[i].bonusItem.upgradePrompt;
 		}
 	}
 
@@ -301,9 +301,9 @@ public class SlotMachine : Menu
 		btnUpgrade2.parent.collider.enabled = false;
 		btnUpgrade3.parent.collider.enabled = false;
 
-		btnUpgrade1.btnImage.SetSprite(guiAtlas, _maxBuy);
-		btnUpgrade2.btnImage.SetSprite(guiAtlas, _maxBuy);
-		btnUpgrade3.btnImage.SetSprite(guiAtlas, _maxBuy);
+		btnUpgrade1.btnImage.SetSprite(guiAtlas, _buySpriteIndex);
+		btnUpgrade2.btnImage.SetSprite(guiAtlas, _buySpriteIndex);
+		btnUpgrade3.btnImage.SetSprite(guiAtlas, _buySpriteIndex);
 
 		btnUpgrade1.parent.SetActive(false);
 		btnUpgrade2.parent.SetActive(false);
@@ -368,23 +368,23 @@ public class SlotMachine : Menu
         // Three distinct indices are drawn without replacement, so all three reels land on
         // different bonuses. This needs at least three eligible items: seven remain even when
         // Manual is excluded.
-        List<int> input1 = new List<int>();
-        for (int a = 0; a < _bonusItems.Count; a++)
+        List<int> availableIndices = new List<int>();
+        for (int itemIndex = 0; itemIndex < _bonusItems.Count; itemIndex++)
         {
 			if(Profile.Instance.HasUnlockedManual() == false)
 			{
 				// Don't add in Manual as an option if the player has no access to the Manual bonus yet.
-				if(a == 5)
+				if(itemIndex == 5)
 					continue;
 			}
 
-            input1.Add(a);
+            availableIndices.Add(itemIndex);
         }
-        idx1 = input1[Random.Range(0, input1.Count)];
-        input1.Remove(idx1);
-        idx2 = input1[Random.Range(0, input1.Count)];
-        input1.Remove(idx2);
-        idx3 = input1[Random.Range(0, input1.Count)];
+        idx1 = availableIndices[Random.Range(0, availableIndices.Count)];
+        availableIndices.Remove(idx1);
+        idx2 = availableIndices[Random.Range(0, availableIndices.Count)];
+        availableIndices.Remove(idx2);
+        idx3 = availableIndices[Random.Range(0, availableIndices.Count)];
         
         // Each reel cycles through the items every 0.15 s, starting from its chosen index.
         // StopSpinner later cancels the cycling and shows that chosen index again, so the
@@ -521,7 +521,7 @@ public class SlotMachine : Menu
 
 		upgradeButton.fx.Play();
 		upgradeButton.parent.collider.enabled = false;
-		upgradeButton.btnImage.SetSprite(guiAtlas, _maxPurchased);
+		upgradeButton.btnImage.SetSprite(guiAtlas, _purchasedSpriteIndex);
 
 		upgradeButton.label.text = "UPGRADED!";
 	}
@@ -546,16 +546,16 @@ public class SlotMachine : Menu
         ApplyWinnings();
     }
 
-    IEnumerator StopSpinner(SlotReel reel, int idx, float time, string invoke_name, SlotReel max_button)
+    IEnumerator StopSpinner(SlotReel reel, int idx, float time, string spinMethodName, SlotReel upgradeButton)
     {
     yield return new WaitForSeconds(time);
-    CancelInvoke(invoke_name);
+    CancelInvoke(spinMethodName);
     
     SetBonusItemForSlot(reel, idx);
     reel.fx.Play();
 
     SoundManager.Instance.Play( UISound.UISlotMachineResult );
-    max_button.parent.SetActive(true);
+    upgradeButton.parent.SetActive(true);
     
     }
 
@@ -580,16 +580,16 @@ public class SlotMachine : Menu
     }
 
     /// <summary>
-    /// Shows item i on the reel, stores it as that reel's result, and returns i+1. The caller is
-    /// responsible for wrapping the returned value.
+    /// Shows item index on the reel, stores it as that reel's result, and returns index+1. The
+    /// caller is responsible for wrapping the returned value.
     /// </summary>
-    int SetBonusItemForSlot(SlotReel reel, int i)
+    int SetBonusItemForSlot(SlotReel reel, int index)
     {
-        reel.item.SetSprite(guiAtlas, _bonusItems[i].index);
-        reel.label.text = _bonusItems[i].label;
-        reel.bonusItem = _bonusItems[i];
-        i++;
-        return i;
+        reel.item.SetSprite(guiAtlas, _bonusItems[index].index);
+        reel.label.text = _bonusItems[index].label;
+        reel.bonusItem = _bonusItems[index];
+        index++;
+        return index;
     }
 	
 	void ProcessInput()

@@ -33,7 +33,7 @@ public class TrickTracker : MonoBehaviour
 	
 	private void Awake()
 	{
-		actionTracker = (ActionTracker)gameObject.GetComponent<ActionTracker>();
+		actionTracker = gameObject.GetComponent<ActionTracker>();
 		// One slot per SkaterAction, indexed by its int value, so the enum's values must run 0 to
 		// n-1 without gaps.
 		trickTiers = new TrickTier[Enum.GetValues(typeof(SkaterAction)).Length];
@@ -44,49 +44,49 @@ public class TrickTracker : MonoBehaviour
 	
 	// Returns number of seconds before the next trick of this kind inccurs a tier penalty
 	// E.g. with a value of 2, player needs to wait 2 seconds before continuing without being penalized.
-	private int GetDegradationTimeout(SkaterAction a)
+	private int GetDegradationTimeout(SkaterAction action)
 	{
-		if(actionTracker.IsAirTrick(a))
+		if(actionTracker.IsAirTrick(action))
 			return trickDegradationTimeout;
-		else if(actionTracker.IsGrindTrick(a))
+		else if(actionTracker.IsGrindTrick(action))
 			return grindDegradationTimeout;
-		else if(actionTracker.IsManualTrick(a))
+		else if(actionTracker.IsManualTrick(action))
 			return manualDegradationTimeout;
 		else
 			return 1;
 	}
 		
-	public void AddTrick(SkaterAction a)
+	public void AddTrick(SkaterAction action)
 	{
-		TrickTier t = trickTiers[(int)a];
-		int timeout = GetDegradationTimeout(a);
-		TimeSpan since = DateTime.Now.Subtract(t.lastTrickTime);
+		TrickTier trickTier = trickTiers[(int)action];
+		int timeout = GetDegradationTimeout(action);
+		TimeSpan since = DateTime.Now.Subtract(trickTier.lastTrickTime);
 		// Integer division comes before the float conversion, so whole timeouts count. With
 		// timeout 2 and 5 seconds elapsed, 5/2 gives 2 tiers lost.
 		float tiersLost = ((long)since.TotalSeconds / timeout) * 1.0f;
 		// The first trick after a reset measures from DateTime.MinValue, so it loses the full
 		// number of tiers.
-		tiersLost = Mathf.Clamp(tiersLost, 0.0f, (float)trickDegradationTier.Length);
+		tiersLost = Mathf.Clamp(tiersLost, 0.0f, trickDegradationTier.Length);
 		
 		// Lost a tier
 		if(tiersLost >= 1.0f)
-			t.tier = t.tier - (int)tiersLost;
+			trickTier.tier = trickTier.tier - (int)tiersLost;
 		// Keep tier
 		else
-			++t.tier;
+			++trickTier.tier;
 		
-		t.tier = Mathf.Clamp(t.tier, 0, trickDegradationTier.Length);
+		trickTier.tier = Mathf.Clamp(trickTier.tier, 0, trickDegradationTier.Length);
 		
-		t.lastTrickTime = DateTime.Now;
+		trickTier.lastTrickTime = DateTime.Now;
 	}
 	
-	public float GetTierModifier(SkaterAction a)
+	public float GetTierModifier(SkaterAction action)
 	{
-		TrickTier t = trickTiers[(int)a];
+		TrickTier trickTier = trickTiers[(int)action];
 		// Tiers 0 and 1 both map to the first modifier. Each tier above that moves one entry
 		// further along.
-		int tier = Mathf.Clamp(t.tier - 1, 0, trickDegradationTier.Length);
-		return trickDegradationTier[tier];
+		int modifierIndex = Mathf.Clamp(trickTier.tier - 1, 0, trickDegradationTier.Length);
+		return trickDegradationTier[modifierIndex];
 	}
 	
 	public void ResetAllTrickDegradation()
