@@ -29,7 +29,7 @@ public class AdManager : MonoBehaviour
 
     public static AdManager Instance;
     public GameObject btn_ad_free_reminder;
-    GameObject _btn_add_free_reminder = null;
+    GameObject adFreeReminderInstance = null;
 
     VideoAdMenu videoAdMenu;
     SponsorPayPlugin sponsorPayPlugin = null;
@@ -39,7 +39,7 @@ public class AdManager : MonoBehaviour
     /// Null here is passed to the SDK as the currency name.
     /// </summary>
     static string customCurrencyName = null;
-    static string noVideo = "Check again soon!";
+    static string noVideoMessage = "Check again soon!";
     bool isInterstitialVideoAvailable = false;
 
     private static string appId = "YOUR_APP_ID";
@@ -110,7 +110,7 @@ public class AdManager : MonoBehaviour
         else
         {
             if (videoAdMenu != null)
-				videoAdMenu.ShowNoVideo(noVideo);
+				videoAdMenu.ShowNoVideo(noVideoMessage);
         }
     }
 
@@ -298,18 +298,18 @@ public class AdManager : MonoBehaviour
     public void ShowAdFreeReminder()
     {    
         // Keeps at most one reminder button alive.
-        if (_btn_add_free_reminder)
+        if (adFreeReminderInstance)
         {
-            Destroy(_btn_add_free_reminder);
+            Destroy(adFreeReminderInstance);
         }
-        _btn_add_free_reminder = (GameObject)Instantiate(btn_ad_free_reminder);
+        adFreeReminderInstance = (GameObject)Instantiate(btn_ad_free_reminder);
     }
 
     public void CloseAdFreeReminder()
     {
-        if (_btn_add_free_reminder)
+        if (adFreeReminderInstance)
         {
-            Destroy(_btn_add_free_reminder);
+            Destroy(adFreeReminderInstance);
         }
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class CrashSounds : MonoBehaviour {
 
     private Rigidbody rigBody;
-    private bool playOnce;
+    private bool hasPlayedSplash;
 
 	// Use this for initialization
 	void Start () {
@@ -11,7 +11,7 @@ public class CrashSounds : MonoBehaviour {
         // started and Update does nothing.
         rigBody = transform.parent.GetComponent<Rigidbody>();
         SoundManager.Instance.Play(SFXSound.SFXBodyFall, false);
-        playOnce = false;
+        hasPlayedSplash = false;
 
         if (rigBody != null)
         {
@@ -24,7 +24,7 @@ public class CrashSounds : MonoBehaviour {
     {
         // Stops the looping hit sound by numeric id when this object goes away, so the loop does
         // not outlive the crash.
-        SoundManager.Instance.Stop(506);
+        SoundManager.Instance.Stop((int)SFXSound.SFXPlayerHitLp);
 
     }
 	// Update is called once per frame
@@ -35,7 +35,7 @@ public class CrashSounds : MonoBehaviour {
             // Cuts the hit loop once the body moves in negative x.
             if (rigBody.velocity.x < 0)
             {
-                SoundManager.Instance.Stop(506);
+                SoundManager.Instance.Stop((int)SFXSound.SFXPlayerHitLp);
                 
             }
         }
@@ -52,13 +52,13 @@ public class CrashSounds : MonoBehaviour {
         }
 
 
-        // playOnce limits the splash to the first water contact, while the body hit below plays on
-        // every trigger entry.
-        if (collider.gameObject.layer == LayerMask.NameToLayer("Water") && playOnce  == false)
+        // hasPlayedSplash limits the splash to the first water contact, while the body hit below
+        // plays on every trigger entry.
+        if (collider.gameObject.layer == LayerMask.NameToLayer("Water") && hasPlayedSplash  == false)
         {
             SoundManager.Instance.Play(SFXSound.SFXPlayerSplash,false);
             Debug.LogWarning("Splash!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
-            playOnce = true;
+            hasPlayedSplash = true;
         }
         SoundManager.Instance.PlayRandom(SFXSound.SFXBodyHit1, SFXSound.SFXPlayerHitLp);
     }

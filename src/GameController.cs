@@ -40,7 +40,7 @@ public class GameController : MonoBehaviour
 		Instance = this;
 	}
 
-	float ragdolltimer = 0;
+	float ragdollTimer = 0;
 	Vector3 mainCameraStartPosition = Vector3.zero;
 
 	void Start()
@@ -73,8 +73,8 @@ public class GameController : MonoBehaviour
 		// 1.1 seconds.
 		if (gameState == State.GameOver && GlobalVars.ragdollStopped)
 		{
-			if (ragdolltimer <= 1.1f)
-				ragdolltimer += Time.deltaTime;
+			if (ragdollTimer <= 1.1f)
+				ragdollTimer += Time.deltaTime;
 		}
 
 	}
@@ -117,7 +117,7 @@ public class GameController : MonoBehaviour
 		if (gameState == State.Ragdoll)
 			bailcam.enabled = false;
 		
-		ragdolltimer = 0;
+		ragdollTimer = 0;
 		GlobalVars.ragdollStopped = false;
 		// Set before the resets below so that no Prep or game-over step runs while the skater is
 		// being reset.

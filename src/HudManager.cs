@@ -9,7 +9,7 @@ public class HudManager : MonoBehaviour {
 	public exSprite 		guiSmallStar2;
 	public exSprite 		guiSmallStarDist;
 	
-	private exSpriteFont	_distance;
+	private exSpriteFont	distanceText;
 	
 	private float lastDistance;
 	
@@ -23,7 +23,7 @@ public class HudManager : MonoBehaviour {
 		
 		Transform scoreHud 	= transform.Find("score_hud").transform;
 		
-		_distance	= scoreHud.FindChild("gui_distance").GetComponent<exSpriteFont>();
+		distanceText	= scoreHud.FindChild("gui_distance").GetComponent<exSpriteFont>();
 
 		StopDistStarJiggle ();
 		StopSmallStarJiggle ();
@@ -57,7 +57,7 @@ public class HudManager : MonoBehaviour {
 			}
 			// Negative x shows "00"; otherwise the "0,0" format adds group separators and rounds
 			// to a whole number, so 1234.6 shows as "1,235".
-			_distance.text 		= (Skater.Instance.transform.position.x<0) ? "00":Skater.Instance.transform.position.x.ToString("0,0");
+			distanceText.text 		= (Skater.Instance.transform.position.x<0) ? "00":Skater.Instance.transform.position.x.ToString("0,0");
 
 			lastDistance 		= Skater.Instance.transform.position.x;
 			PlaySmallStarJiggle ();
