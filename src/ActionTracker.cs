@@ -27,7 +27,7 @@ public class ActionTracker : MonoBehaviour
         {
             lastSkaterAction = skaterAction;
         }
-        if ((int)skaterAction >= 11 && (int)skaterAction <= 23)
+        if (skaterAction >= SkaterAction.Air_360Flip && skaterAction <= SkaterAction.Air_PopShoveIt)
         {
             startedNewAirTrick = true;
         }
@@ -35,7 +35,7 @@ public class ActionTracker : MonoBehaviour
         {
             startedNewAirTrick = false;
         }
-        if ((int)skaterAction >= 24)
+        if (skaterAction >= SkaterAction.Grind_5050)
         {
             startedNewGrind = true;
         }
@@ -55,7 +55,7 @@ public class ActionTracker : MonoBehaviour
 
     public bool IsAirTrick(SkaterAction skaterAction)
     {
-        if ((int)skaterAction >= 11 && (int)skaterAction <= 23)
+        if (skaterAction >= SkaterAction.Air_360Flip && skaterAction <= SkaterAction.Air_PopShoveIt)
         {
             return true;
         }
@@ -85,7 +85,7 @@ public class ActionTracker : MonoBehaviour
 
     public bool IsGrindTrick(SkaterAction skaterAction)
     {
-        if ((int)skaterAction >= 24)
+        if (skaterAction >= SkaterAction.Grind_5050)
         {
             return true;
         }

@@ -24,10 +24,8 @@ public class BobCam : MonoBehaviour
     /// </summary>
     void Update()
     {
-        Vector3 newPosition = new Vector3();
         // Uses real time, so the sway ignores time scale and pauses; offset is within ±1 unit on
         // x.
-        newPosition = startPosition + (Vector3.right * Mathf.Sin(Time.realtimeSinceStartup));
-        transform.position = newPosition;
+        transform.position = startPosition + (Vector3.right * Mathf.Sin(Time.realtimeSinceStartup));
     }
 }

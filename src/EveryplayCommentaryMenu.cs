@@ -136,14 +136,14 @@ public class EveryplayCommentaryMenu : MonoBehaviour
 	{
 		if(isOn)
 		{
-			button.SetSpriteXY(spriteX, 0);
+			button.SetSpriteXY(spriteX, onY);
 			// Only the button switched on gets the pop animation. Off buttons have any animation
 			// stopped and their scale reset.
 			iTween.ScaleFrom(button.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "delay", 0f, "easetype", iTween.EaseType.easeOutBack));
 		}
 		else
 		{
-			button.SetSpriteXY(spriteX, 1);
+			button.SetSpriteXY(spriteX, offY);
 			iTween.Stop(button.gameObject);
 			button.transform.localScale = Vector3.one;
 		}

@@ -99,7 +99,7 @@ public class FreeCoinsMenu : Menu
         _buttonTapped = false;
         // The reward amount and type are set before the video menu opens.
         Profile.Instance.SetVideoAdReward(50);
-        Profile.Instance.SetVideoAdRewardType(0);
+        Profile.Instance.SetVideoAdRewardType((int)rewardType.COINS);
         MenuManager.Instance.OpenSubMenu(MenuState.VideoAd);
     }
 
